@@ -12,9 +12,8 @@ public class GameFailScript : MonoBehaviour {
     {
         if (other.gameObject.tag == "Player" && isFail== true) {
                 isFail = false;
-
+                FindObjectOfType<GamePlayScript> ().ShowGameOver ();
         }
-        FindObjectOfType<GamePlayScript> ().ShowGameOver ();
     }
     /// <summary>
     /// Called from the fail dialogue, which is shown after gameplay has set Time.timeScale to 0.

@@ -6,12 +6,11 @@ public class LevelSelectionHandler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		totalLocks = PlayerPrefs.GetInt ("totalLocks", 1);
-		// Locks every level, then opens the first totalLocks. locks needs 13 entries, and
-		// totalLocks must not exceed its length.
+		// Locks every level, then opens the first totalLocks. locks needs 13 entries.
 		for (int i = 0; i < 13; i++) {
 			locks [i].SetActive (true);
 		}
-		for (int j = 0; j < totalLocks; j++) {
+		for (int j = 0; j < totalLocks && j < locks.Length; j++) {
 			locks [j].SetActive (false);
 		}
 		Time.timeScale = 1;

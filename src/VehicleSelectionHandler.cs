@@ -115,7 +115,30 @@ public class VehicleSelectionHandler : MonoBehaviour {
 	}
 
 	public void UnlockButtonClicked(){
-		
+		int Cash = PlayerPrefs.GetInt ("UserCash");
+		if (vehicleNumber == 2 && bus2Lock != 1 && Cash >= Bus2Price) {
+			bus2Lock = 1;
+			Cash = Cash - Bus2Price;
+		} else if (vehicleNumber == 3 && bus3Lock != 1 && Cash >= Bus3Price) {
+			bus3Lock = 1;
+			Cash = Cash - Bus3Price;
+		} else if (vehicleNumber == 4 && bus4Lock != 1 && Cash >= Bus4Price) {
+			bus4Lock = 1;
+			Cash = Cash - Bus4Price;
+		} else if (vehicleNumber == 5 && bus5Lock != 1 && Cash >= Bus5Price) {
+			bus5Lock = 1;
+			Cash = Cash - Bus5Price;
+		} else if (vehicleNumber == 6 && bus6Lock != 1 && Cash >= Bus6Price) {
+			bus6Lock = 1;
+			Cash = Cash - Bus6Price;
+		} else {
+			return;
+		}
+		PlayerPrefs.SetInt ("UserCash", Cash);
+		PlayerPrefs.SetInt ("Bus" + vehicleNumber + "UnLocked", 1);
+		Lock.SetActive (false);
+		buspriceText.text = "";
+		userCash.text = "" + Cash;
 	}
 
 	public void VideoButtonClicked(){
