@@ -117,6 +117,7 @@ public class GamePlayScript : MonoBehaviour {
 
     public void ShowGameComplete()
     {
+        CancelInvoke("Countdown");
         gameplaysound.Stop();
         gamecompsound.Play();
         CompleteImag.SetActive(true);

@@ -240,7 +240,7 @@ public class GameTests
     [Fact]
     public void ParkingCompletesTheLevelOnce()
     {
-        Play(1);
+        Play(1, 2);
         Type("enter FinalPositionScript Player", "enter FinalPositionScript Player");
         Assert.True(Shown("CompleteImag") && !Shown("Buttons1") && GameObject.FindObjectOfType<GamePlayScript>().gamecompsound.isPlaying);
         Assert.Equal((500, 2), (PlayerPrefs.GetInt("UserCash"), PlayerPrefs.GetInt("totalLocks")));
@@ -249,7 +249,7 @@ public class GameTests
         Type("wait 0.2");
         Assert.True(Shown("PleaseWait"));
         Type("wait 1");
-        Assert.True(Shown("CompleteDialogue") && !Shown("PleaseWait") && Time.timeScale == 0 && Ads == 1);
+        Assert.True(Shown("CompleteDialogue") && !Shown("PleaseWait") && !Shown("FailedImg") && Time.timeScale == 0 && Ads == 1);
     }
 
     [Theory]
