@@ -38,15 +38,15 @@ public class GamePlayScript : MonoBehaviour {
 
         if (currenlev < 5)
         {
-            GameObject Park = Instantiate(Resources.Load("Level")) as GameObject;
+            Instantiate(Resources.Load("Level"));
         }
         else if (currenlev == 5 || currenlev == 8 || currenlev == 10)
         {
-            GameObject Terrain = Instantiate(Resources.Load("Terrain1")) as GameObject;
+            Instantiate(Resources.Load("Terrain1"));
         }
         else
         {
-            GameObject Terrain = Instantiate(Resources.Load("Terrain2")) as GameObject;
+            Instantiate(Resources.Load("Terrain2"));
         }
 
 	}

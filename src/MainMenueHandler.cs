@@ -7,7 +7,7 @@ public class MainMenueHandler : MonoBehaviour {
     public GameObject privacypolicy;
     private void Awake()
     {
-        GameObject Terrain = Instantiate(Resources.Load("Terrain1")) as GameObject;
+        Instantiate(Resources.Load("Terrain1"));
         StartAppWrapper.init();
 
         // The key reads 0 until it is set, so the notice shows once per install. The flag is saved
