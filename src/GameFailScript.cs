@@ -1,17 +1,17 @@
 using UnityEngine;
 using UnityEngine.UI;
 public class GameFailScript : MonoBehaviour {
-    bool isFail;
+    bool canFail;
     public Text Reward;
     // Use this for initialization
     void Start () {
         Reward.text = "" + 0;
-        isFail= true;
+        canFail= true;
     }
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Player" && isFail== true) {
-                isFail = false;
+        if (other.gameObject.tag == "Player" && canFail== true) {
+                canFail = false;
                 FindObjectOfType<GamePlayScript> ().ShowGameOver ();
         }
     }

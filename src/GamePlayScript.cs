@@ -124,15 +124,15 @@ public class GamePlayScript : MonoBehaviour {
         HideAllButtons();
         // totalLocks counts the unlocked levels and defaults to 1. Only finishing the highest
         // unlocked level raises it, so replaying an earlier level unlocks nothing.
-        int x = PlayerPrefs.GetInt("CurrentLevel", 1);
-        int y = PlayerPrefs.GetInt("totalLocks", 1);
-        if (x == y)
+        int level = PlayerPrefs.GetInt("CurrentLevel", 1);
+        int totalLocks = PlayerPrefs.GetInt("totalLocks", 1);
+        if (level == totalLocks)
         {
-            y++;
-            PlayerPrefs.SetInt("totalLocks", y);
+            totalLocks++;
+            PlayerPrefs.SetInt("totalLocks", totalLocks);
         }
         // The reward grows with the level, for example level 3 pays 1500.
-        UserCash(500 * x);
+        UserCash(500 * level);
         UnlockBus();
         // Timeline: the wait panel appears after 1.5 s and the dialogue 1 s later. This relies on
         // timeScale still being 1 until GameCompleteAD.
@@ -196,20 +196,20 @@ public class GamePlayScript : MonoBehaviour {
         }
         // The "Controls" setting (default 1) chooses which of the first three buttons show. The
         // array needs at least three entries, and buttons beyond index 2 stay visible.
-        int controlsound = PlayerPrefs.GetInt("Controls", 1);
-        if (controlsound == 1)
+        int controls = PlayerPrefs.GetInt("Controls", 1);
+        if (controls == 1)
         {
             Buttons[0].SetActive(true);
             Buttons[1].SetActive(true);
             Buttons[2].SetActive(false);
         }
-        if (controlsound == 2)
+        if (controls == 2)
         {
             Buttons[0].SetActive(false);
             Buttons[1].SetActive(false);
             Buttons[2].SetActive(true);
         }
-        if (controlsound == 3)
+        if (controls == 3)
         {
             Buttons[0].SetActive(false);
             Buttons[1].SetActive(false);

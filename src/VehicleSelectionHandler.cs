@@ -322,8 +322,8 @@ public class VehicleSelectionHandler : MonoBehaviour {
 	}
 
 	void HideVehicles(){
-		foreach (GameObject thisVehicles in vehicles) {
-			thisVehicles.SetActive (false);
+		foreach (GameObject vehicle in vehicles) {
+			vehicle.SetActive (false);
 		}
 	}
 
